@@ -1199,7 +1199,7 @@ public class GameController : MonoBehaviour
     /// <param name="x">colonnna della croce</param>
     /// <param name="accendi">rendere croce visibile o no</param>
     /// <param name="vert">dove va la croce: matrice enemy o quella tua</param>
-    public void MuoviCroce(int y, int x, bool accendi, bool vert)
+    public void MuoviCroce(int y, int x, bool accendi = false, bool vert = false)
     {
         croceY.transform.renderer.enabled = false; croceX.transform.renderer.enabled = false;
         croceYO.transform.renderer.enabled = false; croceXO.transform.renderer.enabled = false;

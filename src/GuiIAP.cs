@@ -222,7 +222,7 @@ public class GuiIAP : MonoBehaviour {
                 GameObject.Find("Main Camera").GetComponent<GuiControllerMenu>().AggiornaStat();
             }
             else if(Application.loadedLevelName=="Game"){
-                GameObject.Find("Main Camera").GetComponent<GameControllerLogicaPartita>().AcquisisciValori();
+                GameObject.Find("zGameController").GetComponent<GameControllerLogicaPartita>().AcquisisciValori();
             }
         }
     }
@@ -251,7 +251,7 @@ public class GuiIAP : MonoBehaviour {
             }
             else if (Application.loadedLevelName == "Game")
             {
-                GameObject.Find("Main Camera").GetComponent<GameControllerLogicaPartita>().AcquisisciValori();
+                GameObject.Find("zGameController").GetComponent<GameControllerLogicaPartita>().AcquisisciValori();
             }
 
 

@@ -6,6 +6,6 @@ public class LoadingAjaxScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		this.gameObject.SetActive(multiplayer.isLoading);
+		transform.GetChild(0).gameObject.SetActive(multiplayer.isLoading);
 	}
 }
