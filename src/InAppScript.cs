@@ -14,22 +14,19 @@ public class InAppScript : MonoBehaviour {
 	// si collega allo store; quando è collegato riempie i prodotti di target
 	public void StartIAP(GameObject target){
 		UM_InAppPurchaseManager.Connect((UM_BillingConnectionResult result) => {
-			if (result.isSuccess && target != null)
+			if (result.isSuccess)
 				RiempiProdotti(target.GetComponent<SystemaScript>());
 		});
 	}
 
 	private void RiempiProdotti(SystemaScript sys){
-		if (sys == null)
-			return;
-		LanguageScript lang = sys.langScript != null ? sys.langScript : sys.GetComponent<LanguageScript>();
 		sys.inappProds.Clear();
 		for (int i = 0; i < ids.Length; i++){
 			SystemaScript.InAppProds p = new SystemaScript.InAppProds();
 			p.id 			= ids[i];
 			p.title 		= titles[i];
 			p.price 		= prices[i];
-			p.description 	= lang != null ? lang.Translate(descrKeys[i]) : descrKeys[i];
+			p.description 	= sys.langScript.Translate(descrKeys[i]);
 			p.consumable 	= (ids[i] != "NoAds" && ids[i] != "Doubler");
 			sys.inappProds.Add(p);
 		}

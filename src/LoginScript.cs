@@ -26,6 +26,7 @@ public class LoginScript : MonoBehaviour {
 	private SystemaScript sysScript;
 
 	void Awake(){
+		sysScript=GetComponent<SystemaScript>();
 		//recupero l'utente salvato
 		currentUser.email=ReadKey(0);
 		currentUser.username=ReadKey(1);
@@ -35,24 +36,16 @@ public class LoginScript : MonoBehaviour {
 	}
 
 	private string ReadKey(int i){
-		string v=PlayerPrefs.GetString(userKeys[i]);
-		return v ?? string.Empty;
-	}
-
-	private SystemaScript Sys(){
-		if(sysScript==null){
-			sysScript=GetComponent<SystemaScript>();
-		}
-		return sysScript;
+		return PlayerPrefs.GetString(userKeys[i]);
 	}
 
 	//{email, username, password, social, id}
 	public void SetCurrentUser(string[] user){
-		currentUser.email=user.Length>0 && user[0]!=null ? user[0] : string.Empty;
-		currentUser.username=user.Length>1 && user[1]!=null ? user[1] : string.Empty;
-		currentUser.password=user.Length>2 && user[2]!=null ? user[2] : string.Empty;
-		currentUser.social=user.Length>3 && user[3]!=null ? user[3] : string.Empty;
-		currentUser.id=user.Length>4 && user[4]!=null ? user[4] : string.Empty;
+		currentUser.email=user[0];
+		currentUser.username=user[1];
+		currentUser.password=user[2];
+		currentUser.social=user[3];
+		currentUser.id=user[4];
 		SaveUser();
 	}
 
@@ -68,7 +61,7 @@ public class LoginScript : MonoBehaviour {
 	public IEnumerator Login(){
 		login_ok=false;
 		login_error=0;
-		NetworkGalvalixBased nkagn=Sys().nkagn;
+		NetworkGalvalixBased nkagn=sysScript.nkagn;
 		yield return StartCoroutine(nkagn.Login(currentUser.email,currentUser.password,currentUser.social));
 		if(nkagn.loginId.Length>0){
 			login_ok=true;
@@ -77,39 +70,33 @@ public class LoginScript : MonoBehaviour {
 			currentUser.username=nkagn.loginUsername;
 			currentUser.id=nkagn.loginId;
 			SaveUser();
-			Sys().ppScript.SetString("player_name",currentUser.username,true);
+			sysScript.ppScript.SetString("player_name",currentUser.username,true);
 		}
 		else{
 			login_user=string.Empty;
 			login_error=nkagn.loginError;
-			//password sbagliata: non la tengo per il login automatico
-			if(login_error==2){
-				DeleteKeys();
-			}
 		}
 	}
 
 	//invia al server i valori dei pref elencati in CustomPlayerPrefs
 	public IEnumerator UploadPlayerPrefs(){
-		PlayerPrefsScript pp=Sys().ppScript;
+		PlayerPrefsScript pp=sysScript.ppScript;
 		CustomPlayerPrefs custom=GetComponent<CustomPlayerPrefs>();
 		Dictionary<string,string> prefs=new Dictionary<string,string>();
-		if(custom!=null){
-			foreach(string k in custom.prefStrings().Keys){
-				prefs[k]=pp.GetString(k);
-			}
-			foreach(string k in custom.prefInts().Keys){
-				prefs[k]=pp.GetInt(k).ToString();
-			}
-			foreach(string k in custom.prefBools().Keys){
-				prefs[k]=pp.GetBool(k) ? "1" : "0";
-			}
+		foreach(string k in custom.prefStrings().Keys){
+			prefs[k]=pp.GetString(k);
 		}
-		yield return StartCoroutine(Sys().nkagn.UploadPrefs(prefs));
+		foreach(string k in custom.prefInts().Keys){
+			prefs[k]=pp.GetInt(k).ToString();
+		}
+		foreach(string k in custom.prefBools().Keys){
+			prefs[k]=pp.GetBool(k) ? "1" : "0";
+		}
+		yield return StartCoroutine(sysScript.nkagn.UploadPrefs(prefs));
 	}
 
 	public IEnumerator RemindPassword(string email){
-		NetworkGalvalixBased nkagn=Sys().nkagn;
+		NetworkGalvalixBased nkagn=sysScript.nkagn;
 		yield return StartCoroutine(nkagn.RemindPassword(email));
 		retrievePwd_ok=nkagn.remindPassword;
 		//chi chiama non resetta il loading
@@ -126,7 +113,7 @@ public class LoginScript : MonoBehaviour {
 		login_ok=false;
 		login_user=string.Empty;
 		login_type=string.Empty;
-		NetworkGalvalixBased nkagn=Sys().nkagn;
+		NetworkGalvalixBased nkagn=sysScript.nkagn;
 		nkagn.loginId=string.Empty;
 		nkagn.loginUsername=string.Empty;
 	}

@@ -25,7 +25,7 @@ public class NetworkGalvalixBased : MonoBehaviour {
 	//giocatore casuale: id, name, social (vuoto se nessuno)
 	public string[] randomPlayer = new string[0];
 
-	//ogni chiamata: attendo un frame e guardo se il server e' raggiungibile
+	//ogni chiamata comincia cosi': attendo un frame e guardo se il server e' raggiungibile
 	public IEnumerator CheckConnection(){
 		isLoading=true;
 		yield return null;
@@ -37,9 +37,7 @@ public class NetworkGalvalixBased : MonoBehaviour {
 		loginUsername=string.Empty;
 		loginRegister=false;
 		loginError=0;
-		isLoading=true;
-		yield return null;
-		isConnected=!KagnServer.Offline;
+		yield return StartCoroutine(CheckConnection());
 		if(isConnected){
 			string user;
 			bool reg;
@@ -56,9 +54,7 @@ public class NetworkGalvalixBased : MonoBehaviour {
 
 	public IEnumerator RemindPassword(string email){
 		remindPassword=false;
-		isLoading=true;
-		yield return null;
-		isConnected=!KagnServer.Offline;
+		yield return StartCoroutine(CheckConnection());
 		if(isConnected){
 			remindPassword=KagnServer.RemindPassword(email);
 		}
@@ -66,9 +62,7 @@ public class NetworkGalvalixBased : MonoBehaviour {
 
 	public IEnumerator UploadPrefs(Dictionary<string,string> prefs){
 		uploadPrefs=false;
-		isLoading=true;
-		yield return null;
-		isConnected=!KagnServer.Offline;
+		yield return StartCoroutine(CheckConnection());
 		if(isConnected){
 			uploadPrefs=KagnServer.StorePrefs(loginId,prefs);
 		}
@@ -76,9 +70,7 @@ public class NetworkGalvalixBased : MonoBehaviour {
 
 	public IEnumerator ChangeName(string name){
 		changeName=false;
-		isLoading=true;
-		yield return null;
-		isConnected=!KagnServer.Offline;
+		yield return StartCoroutine(CheckConnection());
 		if(isConnected){
 			changeName=KagnServer.ChangeName(loginId,name);
 		}
@@ -86,9 +78,7 @@ public class NetworkGalvalixBased : MonoBehaviour {
 
 	public IEnumerator CreateMessage(string idFriend, string msg, string title, string type){
 		createID=-1;
-		isLoading=true;
-		yield return null;
-		isConnected=!KagnServer.Offline;
+		yield return StartCoroutine(CheckConnection());
 		if(isConnected){
 			createID=KagnServer.CreateGame(loginId,idFriend,msg,title,type);
 		}
@@ -96,9 +86,7 @@ public class NetworkGalvalixBased : MonoBehaviour {
 
 	public IEnumerator UpdateMessage(string idGame, string idPlayerEnemy, string idLogin, string msg, string title, string type){
 		updateID=-1;
-		isLoading=true;
-		yield return null;
-		isConnected=!KagnServer.Offline;
+		yield return StartCoroutine(CheckConnection());
 		if(isConnected){
 			updateID=KagnServer.UpdateGame(idGame,idLogin,idPlayerEnemy,msg,title,type);
 		}
@@ -106,9 +94,7 @@ public class NetworkGalvalixBased : MonoBehaviour {
 
 	public IEnumerator Messages(){
 		messages=new string[0,8];
-		isLoading=true;
-		yield return null;
-		isConnected=!KagnServer.Offline;
+		yield return StartCoroutine(CheckConnection());
 		if(isConnected){
 			messages=KagnServer.Games(loginId);
 		}
@@ -116,9 +102,7 @@ public class NetworkGalvalixBased : MonoBehaviour {
 
 	public IEnumerator DeleteMessage(string idGame){
 		deleteMessage=false;
-		isLoading=true;
-		yield return null;
-		isConnected=!KagnServer.Offline;
+		yield return StartCoroutine(CheckConnection());
 		if(isConnected){
 			deleteMessage=KagnServer.DeleteGame(loginId,idGame);
 		}
@@ -127,9 +111,7 @@ public class NetworkGalvalixBased : MonoBehaviour {
 	//ricerca per parte del nome; nessuno resetta isLoading dopo questa chiamata, lo faccio io
 	public IEnumerator FriendsSuggest(string text){
 		friendsSuggest=new string[0,3];
-		isLoading=true;
-		yield return null;
-		isConnected=!KagnServer.Offline;
+		yield return StartCoroutine(CheckConnection());
 		if(isConnected){
 			friendsSuggest=KagnServer.Search(loginId,text);
 		}
@@ -138,9 +120,7 @@ public class NetworkGalvalixBased : MonoBehaviour {
 
 	public IEnumerator FriendsList(){
 		friendsList=new string[0,3];
-		isLoading=true;
-		yield return null;
-		isConnected=!KagnServer.Offline;
+		yield return StartCoroutine(CheckConnection());
 		if(isConnected){
 			friendsList=KagnServer.Friends(loginId);
 		}
@@ -148,9 +128,7 @@ public class NetworkGalvalixBased : MonoBehaviour {
 
 	public IEnumerator AddFriend(string idFriend){
 		addFriend=false;
-		isLoading=true;
-		yield return null;
-		isConnected=!KagnServer.Offline;
+		yield return StartCoroutine(CheckConnection());
 		if(isConnected){
 			addFriend=KagnServer.AddFriend(loginId,idFriend);
 		}
@@ -158,9 +136,7 @@ public class NetworkGalvalixBased : MonoBehaviour {
 
 	public IEnumerator DeleteFriend(string idFriend){
 		deleteFriend=false;
-		isLoading=true;
-		yield return null;
-		isConnected=!KagnServer.Offline;
+		yield return StartCoroutine(CheckConnection());
 		if(isConnected){
 			deleteFriend=KagnServer.DeleteFriend(loginId,idFriend);
 		}
@@ -168,9 +144,7 @@ public class NetworkGalvalixBased : MonoBehaviour {
 
 	public IEnumerator RandomPlayer(){
 		randomPlayer=new string[0];
-		isLoading=true;
-		yield return null;
-		isConnected=!KagnServer.Offline;
+		yield return StartCoroutine(CheckConnection());
 		if(isConnected){
 			string[] r=KagnServer.RandomUser(loginId);
 			if(r!=null){

@@ -10,19 +10,13 @@ public class PlayerPrefsScript : MonoBehaviour {
 		cpp = GetComponent<CustomPlayerPrefs>();
 	}
 
-	private CustomPlayerPrefs Cpp(){
-		if (cpp == null)
-			cpp = GetComponent<CustomPlayerPrefs>();
-		return cpp;
-	}
-
 	//GET
 	public int GetInt(string key, bool debug = false){
 		int v = 0;
 		if (PlayerPrefs.HasKey(key)){
 			v = PlayerPrefs.GetInt(key);
 		}
-		else if (Cpp() != null){
+		else {
 			Hashtable t = cpp.prefInts();
 			if (t.ContainsKey(key))
 				v = (int)t[key];
@@ -37,7 +31,7 @@ public class PlayerPrefsScript : MonoBehaviour {
 		if (PlayerPrefs.HasKey(key)){
 			v = PlayerPrefs.GetString(key);
 		}
-		else if (Cpp() != null){
+		else {
 			Hashtable t = cpp.prefStrings();
 			if (t.ContainsKey(key))
 				v = (string)t[key];
@@ -52,7 +46,7 @@ public class PlayerPrefsScript : MonoBehaviour {
 		if (PlayerPrefs.HasKey(key)){
 			v = PlayerPrefs.GetInt(key) != 0;
 		}
-		else if (Cpp() != null){
+		else {
 			Hashtable t = cpp.prefBools();
 			if (t.ContainsKey(key))
 				v = (bool)t[key];

@@ -18,11 +18,8 @@ public class RecuperoInformazioni : MonoBehaviour {
 
 	private SystemaScript sysScript;
 
-	private SystemaScript Sys(){
-		if(sysScript==null){
-			sysScript=GameObject.Find("zSystem").GetComponent<SystemaScript>();
-		}
-		return sysScript;
+	void Awake(){
+		sysScript=GameObject.Find("zSystem").GetComponent<SystemaScript>();
 	}
 
 	public static void ResetPartita(){
@@ -33,8 +30,8 @@ public class RecuperoInformazioni : MonoBehaviour {
 
 	//dopo il login: invio il turno rimasto in locale, poi recupero partite e amici
 	public IEnumerator DopoLogin(){
-		PlayerPrefsScript pp=Sys().ppScript;
-		NetworkGalvalixBased nkagn=Sys().nkagn;
+		PlayerPrefsScript pp=sysScript.ppScript;
+		NetworkGalvalixBased nkagn=sysScript.nkagn;
 		string idGame=pp.GetString("idGame");
 		if(idGame.Length>0){
 			yield return StartCoroutine(nkagn.UpdateMessage(idGame,pp.GetString("idPlayerEnemy"),pp.GetString("mioId"),pp.GetString("msgServer"),pp.GetString("titleGame"),"1"));
@@ -50,8 +47,8 @@ public class RecuperoInformazioni : MonoBehaviour {
 	}
 
 	public IEnumerator RecuperaPartite(bool amici){
-		NetworkGalvalixBased nkagn=Sys().nkagn;
-		string me=Sys().loginScript.login_user;
+		NetworkGalvalixBased nkagn=sysScript.nkagn;
+		string me=sysScript.loginScript.login_user;
 		yield return StartCoroutine(nkagn.Messages());
 		if(nkagn.isConnected){
 			myGameFrom.Clear();
@@ -63,10 +60,6 @@ public class RecuperoInformazioni : MonoBehaviour {
 				string from=m[i,1];
 				string to=m[i,2];
 				string msg=m[i,4];
-				//un messaggio senza le due matrici non e' una partita
-				if(msg==null || msg.IndexOf('-')<0){
-					continue;
-				}
 				Partita p=new Partita(m[i,7],m[i,0],m[i,6],m[i,3],msg,from,to,from==me);
 				if(p.Errore()){
 					continue;
@@ -100,12 +93,12 @@ public class RecuperoInformazioni : MonoBehaviour {
 	}
 
 	IEnumerator CambiaNomeServer(string name){
-		NetworkGalvalixBased nkagn=Sys().nkagn;
+		NetworkGalvalixBased nkagn=sysScript.nkagn;
 		yield return StartCoroutine(nkagn.ChangeName(name));
 		if(nkagn.changeName){
-			LoginScript ls=Sys().loginScript;
+			LoginScript ls=sysScript.loginScript;
 			ls.SetCurrentUser(new string[]{ls.currentUser.email,name,ls.currentUser.password,ls.currentUser.social,ls.currentUser.id});
-			Sys().ppScript.SetString("player_name",name,true);
+			sysScript.ppScript.SetString("player_name",name,true);
 		}
 		nkagn.isLoading=false;
 	}
@@ -115,7 +108,7 @@ public class RecuperoInformazioni : MonoBehaviour {
 	}
 
 	IEnumerator AggiuntaAmicoServer(string id, string name){
-		NetworkGalvalixBased nkagn=Sys().nkagn;
+		NetworkGalvalixBased nkagn=sysScript.nkagn;
 		yield return StartCoroutine(nkagn.AddFriend(id));
 		if(nkagn.addFriend){
 			AggiungiInLista(id,name);
@@ -138,7 +131,7 @@ public class RecuperoInformazioni : MonoBehaviour {
 	}
 
 	IEnumerator AvversarioCasualeServer(){
-		NetworkGalvalixBased nkagn=Sys().nkagn;
+		NetworkGalvalixBased nkagn=sysScript.nkagn;
 		yield return StartCoroutine(nkagn.RandomPlayer());
 		if(nkagn.randomPlayer.Length>=2){
 			string id=nkagn.randomPlayer[0];
@@ -156,7 +149,7 @@ public class RecuperoInformazioni : MonoBehaviour {
 	}
 
 	IEnumerator EliminaGameServer(string id){
-		NetworkGalvalixBased nkagn=Sys().nkagn;
+		NetworkGalvalixBased nkagn=sysScript.nkagn;
 		yield return StartCoroutine(nkagn.DeleteMessage(id));
 		if(nkagn.deleteMessage){
 			myGameFrom.RemoveAll(p => p.GetIdGame()==id);
@@ -171,7 +164,7 @@ public class RecuperoInformazioni : MonoBehaviour {
 	}
 
 	IEnumerator EliminaAmicoServer(string id){
-		NetworkGalvalixBased nkagn=Sys().nkagn;
+		NetworkGalvalixBased nkagn=sysScript.nkagn;
 		yield return StartCoroutine(nkagn.DeleteFriend(id));
 		if(nkagn.deleteFriend){
 			myFriendList.RemoveAll(a => a.GetId()==id);
@@ -183,7 +176,7 @@ public class RecuperoInformazioni : MonoBehaviour {
 	public void NuovaPartita(Amico a){
 		ResetPartita();
 		amicoCorrente=a;
-		Sys().sysGui.LoadScene("Game");
+		sysScript.sysGui.LoadScene("Game");
 	}
 
 	//riprendo una partita multiplayer
@@ -191,17 +184,17 @@ public class RecuperoInformazioni : MonoBehaviour {
 		ResetPartita();
 		partitaCorrente=p;
 		recuperoPartita=true;
-		Sys().sysGui.LoadScene("Game");
+		sysScript.sysGui.LoadScene("Game");
 	}
 
 	//allenamento contro la CPU, ripreso se non e' nuovo
 	public void PartitaSingle(){
 		ResetPartita();
-		PlayerPrefsScript pp=Sys().ppScript;
+		PlayerPrefsScript pp=sysScript.ppScript;
 		if(!pp.GetBool("new")){
 			partitaCorrente=new Partita("CPU","","","",pp.GetString("msgSingle"),"","",true);
 			recuperoPartita=true;
 		}
-		Sys().sysGui.LoadScene("Game");
+		sysScript.sysGui.LoadScene("Game");
 	}
 }

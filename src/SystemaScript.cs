@@ -45,10 +45,8 @@ public class SystemaScript : MonoBehaviour {
 	public void FacebookLogin(GameObject target){
 		FB.Init(() => {
 			FB.Login("email", (FBResult result) => {
-				if (target == null)
-					return;
-				if (result == null || !string.IsNullOrEmpty(result.Error)){
-					target.SendMessage("FacebookFailure", result == null ? "no answer" : result.Error);
+				if (!string.IsNullOrEmpty(result.Error)){
+					target.SendMessage("FacebookFailure", result.Error);
 				}
 				else{
 					target.SendMessage("FacebookLoginSuccess", new string[]{ result.email, result.name, result.id, "facebook", "0" });
@@ -65,8 +63,7 @@ public class SystemaScript : MonoBehaviour {
 	//ACQUISTI
 	public void InAppBuyProduct(string id, GameObject target){
 		UM_InAppPurchaseManager.Purchase(id, (UM_PurchaseResult result) => {
-			if (target != null)
-				target.SendMessage("InAppProductsBoughtCallBack", result);
+			target.SendMessage("InAppProductsBoughtCallBack", result);
 		});
 	}
 }
