@@ -32,6 +32,7 @@ public class Host
 			}
 		}
 		EngineHost.Reset();
+		RecuperoInformazioni.ResetPartita();
 		KagnServer.Reset();
 		KagnServer.Open(server);
 		KagnServer.Offline = offline;

@@ -98,6 +98,8 @@ public class RecuperoInformazioni : MonoBehaviour {
 		if(nkagn.changeName){
 			LoginScript ls=sysScript.loginScript;
 			ls.SetCurrentUser(new string[]{ls.currentUser.email,name,ls.currentUser.password,ls.currentUser.social,ls.currentUser.id});
+			//scelto il nome, l'utente registrato e' ormai un login
+			ls.login_type="login";
 			sysScript.ppScript.SetString("player_name",name,true);
 		}
 		nkagn.isLoading=false;

@@ -26,15 +26,8 @@ public class SystemaGui : MonoBehaviour {
 		popup 		= true;
 	}
 
-	public void ClosePopup(){
-		popup 		= false;
-		pMessage 	= null;
-		pTitle 		= null;
-		pYes 		= null;
-		pNo 		= null;
-		pTarget 	= null;
-		pCallback 	= null;
-		pStyle 		= null;
+	private void ClosePopup(){
+		popup = false;
 	}
 
 	// le altre GUI si spengono quando il popup è aperto
@@ -96,10 +89,8 @@ public class SystemaGui : MonoBehaviour {
 
 	// chiude e avvisa il chiamante (la callback può aprire un nuovo popup)
 	private void Conferma(){
-		GameObject t = pTarget;
-		string cb = pCallback;
 		ClosePopup();
-		if (t != null)
-			t.SendMessage("PopupCallback", cb);
+		if (pTarget != null)
+			pTarget.SendMessage("PopupCallback", pCallback);
 	}
 }
