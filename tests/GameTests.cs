@@ -10,10 +10,7 @@ static class Sea
 	// a registered player in Training, placing the ships
 	public static Host Training(int seed)
 	{
-		string prefs = Play.NewFile(), server = Play.NewFile();
-		Play.Registered(prefs, server, "t@x.com", "tina");
-		// logged in by itself: back from a battle the menu asks the user name again after a registration
-		Host h = Play.Start(prefs, server, "--seed", seed.ToString());
+		Host h = Play.Registered(Play.NewFile(), Play.NewFile(), "t@x.com", "tina", "--seed", seed.ToString());
 		h.Run("click Training");
 		h.Run("wait 0.5");
 		return h;
