@@ -26,14 +26,9 @@ namespace Facebook {
 	public sealed class FB {
 
 		private static IFacebook facebook;
-		private static bool initialized;
 		private static List<InitDelegate> pendingInit = new List<InitDelegate>();
 
 		private FB(){
-		}
-
-		public static bool IsInitialized {
-			get { return initialized && Platform() != null; }
 		}
 
 		// the platform, forgotten when its hidden object is gone
@@ -47,7 +42,6 @@ namespace Facebook {
 		// loads the platform; the callback comes once FB has it (the loader starts at the next frame)
 		public static void Init(InitDelegate onInitComplete){
 			if (Platform() != null){
-				initialized = true;
 				if (onInitComplete != null)
 					onInitComplete();
 				return;
@@ -72,8 +66,7 @@ namespace Facebook {
 
 		private static void SetPlatform(IFacebook fb){
 			facebook = fb;
-			initialized = fb != null;
-			if (!initialized)
+			if (fb == null)
 				return;
 			InitDelegate[] calls = pendingInit.ToArray();
 			pendingInit.Clear();

@@ -28,9 +28,7 @@ public static class GoogleAnalytics {
 			h.action = action;
 			h.label = label;
 			h.value = value;
-			lock (hits){
-				hits.Add(h);
-			}
+			hits.Add(h);
 			Debug.Log("GoogleAnalytics event: " + h);
 		}
 	}
