@@ -34,7 +34,6 @@ public static class KagnServer
 		public List<Game> Games { get; set; } = new List<Game>();
 	}
 
-	static readonly object sync = new object();
 	static Data data = new Data();
 	static string file;
 
@@ -44,21 +43,17 @@ public static class KagnServer
 	/// <summary>Keeps the data in a file (null: memory only); loaded now when it exists.</summary>
 	public static void Open(string path)
 	{
-		lock (sync) {
-			file = path;
-			data = new Data();
-			Load();
-		}
+		file = path;
+		data = new Data();
+		Load();
 	}
 
 	/// <summary>Forgets everything: no data, no file, reachable.</summary>
 	public static void Reset()
 	{
-		lock (sync) {
-			data = new Data();
-			file = null;
-			Offline = false;
-		}
+		data = new Data();
+		file = null;
+		Offline = false;
 	}
 
 	// ---- accounts ----
@@ -69,147 +64,129 @@ public static class KagnServer
 		userName = "";
 		registered = false;
 		error = 0;
-		lock (sync) {
-			Load();
-			email = (email ?? "").Trim();
-			if (email.Length == 0) {
-				error = 1;
-				return null;
-			}
-			Account a = ByEmail(email);
-			if (a == null) {
-				a = new Account { Id = (data.Accounts.Count + 1).ToString(), Email = email, Password = password ?? "", Social = social ?? "" };
-				data.Accounts.Add(a);
-				registered = true;
-				Save();
-			}
-			else if (a.Password != (password ?? "")) {
-				error = 2;
-				return null;
-			}
-			userName = a.UserName;
-			return a.Id;
+		Load();
+		email = email.Trim();
+		if (email.Length == 0) {
+			error = 1;
+			return null;
 		}
+		Account a = ByEmail(email);
+		if (a == null) {
+			a = new Account { Id = (data.Accounts.Count + 1).ToString(), Email = email, Password = password, Social = social };
+			data.Accounts.Add(a);
+			registered = true;
+			Save();
+		}
+		else if (a.Password != password) {
+			error = 2;
+			return null;
+		}
+		userName = a.UserName;
+		return a.Id;
 	}
 
 	/// <summary>True when the e-mail has an account (the reminder would be sent).</summary>
 	public static bool RemindPassword(string email)
 	{
-		lock (sync) {
-			Load();
-			return ByEmail((email ?? "").Trim()) != null;
-		}
+		Load();
+		return ByEmail(email.Trim()) != null;
 	}
 
 	public static bool ChangeName(string id, string name)
 	{
-		lock (sync) {
-			Load();
-			Account a = ById(id);
-			if (a == null || string.IsNullOrEmpty(name))
-				return false;
-			a.UserName = name;
-			Save();
-			return true;
-		}
+		Load();
+		Account a = ById(id);
+		if (a == null || string.IsNullOrEmpty(name))
+			return false;
+		a.UserName = name;
+		Save();
+		return true;
 	}
 
 	/// <summary>Stores the account's prefs (key, value), replacing those with the same key.</summary>
 	public static bool StorePrefs(string id, Dictionary<string, string> prefs)
 	{
-		lock (sync) {
-			Load();
-			Account a = ById(id);
-			if (a == null || prefs == null)
-				return false;
-			foreach (var p in prefs)
-				a.Prefs[p.Key] = p.Value ?? "";
-			Save();
-			return true;
-		}
+		Load();
+		Account a = ById(id);
+		if (a == null || prefs == null)
+			return false;
+		foreach (var p in prefs)
+			a.Prefs[p.Key] = p.Value;
+		Save();
+		return true;
 	}
 
 	/// <summary>Accounts whose user name contains text (case ignored), not oneself: rows id, name, social.</summary>
 	public static string[,] Search(string id, string text)
 	{
-		lock (sync) {
-			Load();
-			var found = new List<Account>();
-			if (!string.IsNullOrEmpty(text))
-				foreach (Account a in data.Accounts)
-					if (a.Id != id && a.UserName.Length > 0 && a.UserName.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0)
-						found.Add(a);
-			return Rows(found);
-		}
+		Load();
+		var found = new List<Account>();
+		if (!string.IsNullOrEmpty(text))
+			foreach (Account a in data.Accounts)
+				if (a.Id != id && a.UserName.Length > 0 && a.UserName.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0)
+					found.Add(a);
+		return Rows(found);
 	}
 
 	/// <summary>A random other account with a user name, preferring those not yet friends: {id, name, social}, or null.</summary>
 	public static string[] RandomUser(string id)
 	{
-		lock (sync) {
-			Load();
-			Account me = ById(id);
-			var all = new List<Account>();
-			var fresh = new List<Account>();
-			foreach (Account a in data.Accounts) {
-				if (a.Id == id || a.UserName.Length == 0)
-					continue;
-				all.Add(a);
-				if (me == null || !me.Friends.Contains(a.Id))
-					fresh.Add(a);
-			}
-			List<Account> pool = fresh.Count > 0 ? fresh : all;
-			if (pool.Count == 0)
-				return null;
-			Account r = pool[UnityEngine.Random.Range(0, pool.Count)];
-			return new string[] { r.Id, r.UserName, r.Social };
+		Load();
+		Account me = ById(id);
+		var all = new List<Account>();
+		var fresh = new List<Account>();
+		foreach (Account a in data.Accounts) {
+			if (a.Id == id || a.UserName.Length == 0)
+				continue;
+			all.Add(a);
+			if (me == null || !me.Friends.Contains(a.Id))
+				fresh.Add(a);
 		}
+		List<Account> pool = fresh.Count > 0 ? fresh : all;
+		if (pool.Count == 0)
+			return null;
+		Account r = pool[UnityEngine.Random.Range(0, pool.Count)];
+		return new string[] { r.Id, r.UserName, r.Social };
 	}
 
 	// ---- friends ----
 
 	public static bool AddFriend(string id, string friendId)
 	{
-		lock (sync) {
-			Load();
-			Account a = ById(id);
-			if (a == null || ById(friendId) == null || friendId == id)
-				return false;
-			if (!a.Friends.Contains(friendId)) {
-				a.Friends.Add(friendId);
-				Save();
-			}
-			return true;
+		Load();
+		Account a = ById(id);
+		if (a == null || ById(friendId) == null || friendId == id)
+			return false;
+		if (!a.Friends.Contains(friendId)) {
+			a.Friends.Add(friendId);
+			Save();
 		}
+		return true;
 	}
 
 	public static bool DeleteFriend(string id, string friendId)
 	{
-		lock (sync) {
-			Load();
-			Account a = ById(id);
-			if (a == null || !a.Friends.Remove(friendId))
-				return false;
-			Save();
-			return true;
-		}
+		Load();
+		Account a = ById(id);
+		if (a == null || !a.Friends.Remove(friendId))
+			return false;
+		Save();
+		return true;
 	}
 
 	/// <summary>The account's friends: rows id, name, social.</summary>
 	public static string[,] Friends(string id)
 	{
-		lock (sync) {
-			Load();
-			var list = new List<Account>();
-			Account a = ById(id);
-			if (a != null)
-				foreach (string f in a.Friends) {
-					Account b = ById(f);
-					if (b != null)
-						list.Add(b);
-				}
-			return Rows(list);
-		}
+		Load();
+		var list = new List<Account>();
+		Account a = ById(id);
+		if (a != null)
+			foreach (string f in a.Friends) {
+				Account b = ById(f);
+				if (b != null)
+					list.Add(b);
+			}
+		return Rows(list);
 	}
 
 	// ---- games ----
@@ -217,74 +194,66 @@ public static class KagnServer
 	/// <summary>A new game from one account to another: its id, or -1.</summary>
 	public static int CreateGame(string from, string to, string message, string title, string type)
 	{
-		lock (sync) {
-			Load();
-			if (ById(from) == null || ById(to) == null || from == to)
-				return -1;
-			var g = new Game { Id = data.NextGame++, From = from, To = to, Message = message ?? "", Title = title ?? "", Type = type ?? "" };
-			data.Games.Add(g);
-			Save();
-			return g.Id;
-		}
+		Load();
+		if (ById(from) == null || ById(to) == null || from == to)
+			return -1;
+		var g = new Game { Id = data.NextGame++, From = from, To = to, Message = message, Title = title, Type = type };
+		data.Games.Add(g);
+		Save();
+		return g.Id;
 	}
 
 	/// <summary>A new turn of an existing game (from = sender, to = the other): its id, or -1.</summary>
 	public static int UpdateGame(string idGame, string from, string to, string message, string title, string type)
 	{
-		lock (sync) {
-			Load();
-			Game g = GameById(idGame);
-			if (g == null)
-				return -1;
-			g.From = from ?? "";
-			g.To = to ?? "";
-			g.Message = message ?? "";
-			g.Title = title ?? "";
-			g.Type = type ?? "";
-			Save();
-			return g.Id;
-		}
+		Load();
+		Game g = GameById(idGame);
+		if (g == null)
+			return -1;
+		g.From = from;
+		g.To = to;
+		g.Message = message;
+		g.Title = title;
+		g.Type = type;
+		Save();
+		return g.Id;
 	}
 
 	/// <summary>The account's games: rows id, from, to, title, message, type, other's id, other's name.</summary>
 	public static string[,] Games(string id)
 	{
-		lock (sync) {
-			Load();
-			var list = new List<Game>();
-			foreach (Game g in data.Games)
-				if (!string.IsNullOrEmpty(id) && (g.From == id || g.To == id))
-					list.Add(g);
-			var rows = new string[list.Count, 8];
-			for (int i = 0; i < list.Count; i++) {
-				Game g = list[i];
-				string other = g.From == id ? g.To : g.From;
-				Account o = ById(other);
-				rows[i, 0] = g.Id.ToString();
-				rows[i, 1] = g.From;
-				rows[i, 2] = g.To;
-				rows[i, 3] = g.Title;
-				rows[i, 4] = g.Message;
-				rows[i, 5] = g.Type;
-				rows[i, 6] = other;
-				rows[i, 7] = o == null ? "" : o.UserName;
-			}
-			return rows;
+		Load();
+		var list = new List<Game>();
+		foreach (Game g in data.Games)
+			if (!string.IsNullOrEmpty(id) && (g.From == id || g.To == id))
+				list.Add(g);
+		var rows = new string[list.Count, 8];
+		for (int i = 0; i < list.Count; i++) {
+			Game g = list[i];
+			string other = g.From == id ? g.To : g.From;
+			Account o = ById(other);
+			rows[i, 0] = g.Id.ToString();
+			rows[i, 1] = g.From;
+			rows[i, 2] = g.To;
+			rows[i, 3] = g.Title;
+			rows[i, 4] = g.Message;
+			rows[i, 5] = g.Type;
+			rows[i, 6] = other;
+			rows[i, 7] = o == null ? "" : o.UserName;
 		}
+		return rows;
 	}
 
 	/// <summary>Deletes one of the account's games.</summary>
 	public static bool DeleteGame(string id, string idGame)
 	{
-		lock (sync) {
-			Load();
-			Game g = GameById(idGame);
-			if (g == null || (g.From != id && g.To != id))
-				return false;
-			data.Games.Remove(g);
-			Save();
-			return true;
-		}
+		Load();
+		Game g = GameById(idGame);
+		if (g == null || (g.From != id && g.To != id))
+			return false;
+		data.Games.Remove(g);
+		Save();
+		return true;
 	}
 
 	// ---- inside ----
@@ -333,33 +302,13 @@ public static class KagnServer
 
 	static void Load()
 	{
-		if (file == null || !File.Exists(file))
-			return;
-		try {
-			Data d = JsonSerializer.Deserialize<Data>(File.ReadAllText(file));
-			if (d != null) {
-				d.Accounts ??= new List<Account>();
-				d.Games ??= new List<Game>();
-				data = d;
-			}
-		}
-		catch (Exception) {
-			// unreadable file: keep what is in memory
-		}
+		if (file != null && File.Exists(file))
+			data = JsonSerializer.Deserialize<Data>(File.ReadAllText(file));
 	}
 
 	static void Save()
 	{
-		if (file == null)
-			return;
-		try {
-			string dir = Path.GetDirectoryName(Path.GetFullPath(file));
-			if (!string.IsNullOrEmpty(dir))
-				Directory.CreateDirectory(dir);
+		if (file != null)
 			File.WriteAllText(file, JsonSerializer.Serialize(data, new JsonSerializerOptions { WriteIndented = true }));
-		}
-		catch (Exception) {
-			// not saved: the data stays in memory
-		}
 	}
 }
