@@ -90,6 +90,12 @@ public class Host
 					for (int i = 0; i < frames && !Ended; i++) Frame();
 					return string.Empty;
 				case "board": Frame(); return Board();
+				case "server":
+					string sw = w.Length == 2 ? w[1].ToLowerInvariant() : string.Empty;
+					if (sw != "off" && sw != "on") return "error: server wants: server off | server on";
+					KagnServer.Offline = sw == "off";
+					Frame();
+					return string.Empty;
 				case "quit": Ended = true; return string.Empty;
 				default: return "error: unknown command " + w[0];
 			}
