@@ -73,7 +73,7 @@ public class GUIBattaglia : MonoBehaviour
 					if (Input.touchCount>0 && Input.GetTouch(0).phase == TouchPhase.Moved) 
 						checkMove+=Input.GetTouch(0).deltaPosition.x;
 					else
-						checkMove+=(Input.mousePosition.x-posMouseIniziale.x); 
+						checkMove=(Input.mousePosition.x-posMouseIniziale.x); 
 				}
 			}
 			if ((Input.touchCount>0 && Input.GetTouch(0).phase == TouchPhase.Ended) || Input.GetMouseButtonUp (0)){
@@ -85,7 +85,7 @@ public class GUIBattaglia : MonoBehaviour
 				}
 			}
 		}
-		if (msgShow == true && attacchi<5){
+		if (msgShow == true){
 			if (timer==0){
 				b = c = 10;
 				a= 40;d = e= 50;

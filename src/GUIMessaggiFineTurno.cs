@@ -173,6 +173,7 @@ public class GUIMessaggiFineTurno : MonoBehaviour {
 			{
 				//azzero la barra, perche il prossimo ciclo riguarda il resto
 				incBarra = 0;
+				stopper = resto;
 				livello++;
 			}
 

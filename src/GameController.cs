@@ -554,7 +554,6 @@ public class GameController : MonoBehaviour
                     else
                     {
                         VediColpi(_y + i, _x + j, false, "b");
-                        colpiTot++;
                         ControlloAffondi(_y + i, _x + j);
                     }
                     MasterAudio.FireCustomEvent("Bombarda");
@@ -783,6 +782,7 @@ public class GameController : MonoBehaviour
         }
         else if (timer == 41)
         {
+            usatoMeteor = usatoBomba = false; //the last weapon is the laser
             colpi += clickCol.ToString() + clickRig.ToString() + ",";
             //check if user hit the target
             if (matrixEnemy[clickCol, clickRig] == "0")
@@ -1157,12 +1157,11 @@ public class GameController : MonoBehaviour
     }
 
     /// <summary>
-    /// Appends the weapon marker to the shots string when I won
+    /// Appends the laser's marker to the shots string when I won with it (meteor and bomb append theirs when used)
     /// </summary>
     public void EseguiVittoria()
     {
-        if (usatoMeteor) colpi += "m";
-        else if (!usatoBomba) colpi += "n";
+        if (!usatoMeteor && !usatoBomba) colpi += "n";
     }
 
     /// <summary>

@@ -547,7 +547,8 @@ public class GameControllerLogicaPartita : MonoBehaviour
 						ConnessionePersa();
 				}
 				sysScript.nkagn.isLoading=false;
-				sysScript.sysGui.OpenPopup(new GUIContent(sysScript.langScript.Translate("posenemy")),null,null,gameObject,"back",new GUIContent(sysScript.langScript.Translate("ok")),null);
+				if(sysScript.nkagn.isConnected && sysScript.nkagn.createID!=-1)
+						sysScript.sysGui.OpenPopup(new GUIContent(sysScript.langScript.Translate("posenemy")),null,null,gameObject,"back",new GUIContent(sysScript.langScript.Translate("ok")),null);
 		}
         /// <summary>
         /// Aggiorna la partita

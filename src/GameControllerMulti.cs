@@ -44,6 +44,7 @@ public class GameControllerMulti : MonoBehaviour
 				while (gmlp.secondaMossa || gm.meteoreAttive)
 						yield return new WaitForEndOfFrame ();
 				yield return new WaitForSeconds (0.4f);
-				gmlp.PassaTurno (gm.colpi, false);
+				if (!gmlp.vittoria)
+						gmlp.PassaTurno (gm.colpi, false);
 		}
 }

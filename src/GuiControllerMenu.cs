@@ -39,7 +39,7 @@ public class GuiControllerMenu : MonoBehaviour {
 	//valori massimi consentiti lo scrollingv (è differente per ogni schermata)
 	private int lungScroll;
 	private string inputer=string.Empty;
-	private int len;
+	private string testoCercato=string.Empty;
 	private bool once;
 	
 	private bool firstLoad;
@@ -149,7 +149,7 @@ public class GuiControllerMenu : MonoBehaviour {
 		
 		
 		//controllo se fare lo scroll automaticamente o il ricaricamento della pagina
-		if(!firstLoad){
+		if(!firstLoad && !login){
 			if(schermata==0 && scrollPosition.y==0 && !refreshingScroll){
 				//se sono arrivato fino in fondo e sono nella prima schermata
 				releaseToRefresh=true;
@@ -768,8 +768,8 @@ public class GuiControllerMenu : MonoBehaviour {
 					
 					//solo se immetto più di 2 caratteri cerco il tipo, ti faccio apparire la lista dei nomi se li hai già aggiunti con il server
 					nI++;
-					if(len!=inputer.Length && inputer.Length>2 && !sysScript.nkagn.isLoading){
-						len=inputer.Length;
+					if(testoCercato!=inputer && inputer.Length>2 && !sysScript.nkagn.isLoading){
+						testoCercato=inputer;
 						//aggiorno la stampa delle opzioni di ricerca per aiutare il tizio che digita stronzate
 						StartCoroutine(sysScript.nkagn.FriendsSuggest(inputer));
 					}

@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-//login al server KAGN (tramite nkagn); l'utente resta nel PlayerPrefs per il login automatico
+//login al server KAGN (tramite nkagn); l'utente resta nel PlayerPrefs per il login automatico,
+//con il gettone del server al posto della password
 public class LoginScript : MonoBehaviour {
 
 	public class User {
@@ -14,7 +15,7 @@ public class LoginScript : MonoBehaviour {
 	}
 
 	//chiavi del PlayerPrefs con i dati dell'utente
-	private static readonly string[] userKeys = {"login_email","login_username","login_password","login_social","login_id"};
+	private static readonly string[] userKeys = {"login_email","login_username","login_token","login_social","login_id"};
 
 	public User currentUser = new User();
 	public string login_user = string.Empty;
@@ -52,7 +53,7 @@ public class LoginScript : MonoBehaviour {
 	private void SaveUser(){
 		PlayerPrefs.SetString(userKeys[0],currentUser.email);
 		PlayerPrefs.SetString(userKeys[1],currentUser.username);
-		PlayerPrefs.SetString(userKeys[2],currentUser.password);
+		PlayerPrefs.SetString(userKeys[2],sysScript.nkagn.loginToken);
 		PlayerPrefs.SetString(userKeys[3],currentUser.social);
 		PlayerPrefs.SetString(userKeys[4],currentUser.id);
 		PlayerPrefs.Save();
@@ -116,6 +117,7 @@ public class LoginScript : MonoBehaviour {
 		NetworkGalvalixBased nkagn=sysScript.nkagn;
 		nkagn.loginId=string.Empty;
 		nkagn.loginUsername=string.Empty;
+		nkagn.loginToken=string.Empty;
 	}
 
 	private void DeleteKeys(){

@@ -9,6 +9,8 @@ public class NetworkGalvalixBased : MonoBehaviour {
 	//id dell'account loggato (mittente dei messaggi), vuoto se nessuno
 	public string loginId = string.Empty;
 	public string loginUsername = string.Empty;
+	//gettone del server per il login automatico (al posto della password)
+	public string loginToken = string.Empty;
 	public bool loginRegister;
 	public int loginError;
 	public bool remindPassword;
@@ -35,6 +37,7 @@ public class NetworkGalvalixBased : MonoBehaviour {
 	public IEnumerator Login(string email, string password, string social){
 		loginId=string.Empty;
 		loginUsername=string.Empty;
+		loginToken=string.Empty;
 		loginRegister=false;
 		loginError=0;
 		yield return StartCoroutine(CheckConnection());
@@ -42,9 +45,11 @@ public class NetworkGalvalixBased : MonoBehaviour {
 			string user;
 			bool reg;
 			int err;
-			string id=KagnServer.Login(email,password,social,out user,out reg,out err);
+			string token;
+			string id=KagnServer.Login(email,password,social,out user,out reg,out err,out token);
 			if(id!=null){
 				loginId=id;
+				loginToken=token;
 				loginUsername=user;
 				loginRegister=reg;
 			}

@@ -302,8 +302,8 @@ public class PosizionaNavi : MonoBehaviour {
 
         for (int i = 0; i < 6; ++i)
         {
-            int rx = UnityEngine.Random.Range(0, 9);
-            int ry = UnityEngine.Random.Range(0, 9);
+            int rx = UnityEngine.Random.Range(0, 10);
+            int ry = UnityEngine.Random.Range(0, 10);
             gm.rotazioni = UnityEngine.Random.Range(0, 4);
 
             gm.idPosMatrix[0] = rx;

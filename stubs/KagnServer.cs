@@ -11,6 +11,7 @@ public static class KagnServer
 		public string Id { get; set; } = "";
 		public string Email { get; set; } = "";
 		public string Password { get; set; } = "";
+		public string Token { get; set; } = "";
 		public string UserName { get; set; } = "";
 		public string Social { get; set; } = "";
 		public Dictionary<string, string> Prefs { get; set; } = new Dictionary<string, string>();
@@ -58,10 +59,12 @@ public static class KagnServer
 
 	// ---- accounts ----
 
-	/// <summary>Logs in; an unknown e-mail makes the account. Answers the id, or null with error (1 no e-mail, 2 wrong password).</summary>
-	public static string Login(string email, string password, string social, out string userName, out bool registered, out int error)
+	/// <summary>Logs in with the password or the account's token; an unknown e-mail makes the account. Answers the id and the token
+	/// (kept by the client in place of the password), or null with error (1 no e-mail, 2 wrong password).</summary>
+	public static string Login(string email, string password, string social, out string userName, out bool registered, out int error, out string token)
 	{
 		userName = "";
+		token = "";
 		registered = false;
 		error = 0;
 		Load();
@@ -77,10 +80,15 @@ public static class KagnServer
 			registered = true;
 			Save();
 		}
-		else if (a.Password != password) {
+		else if (a.Password != password && (a.Token.Length == 0 || a.Token != password)) {
 			error = 2;
 			return null;
 		}
+		if (a.Token.Length == 0) {
+			a.Token = Guid.NewGuid().ToString("N");
+			Save();
+		}
+		token = a.Token;
 		userName = a.UserName;
 		return a.Id;
 	}

@@ -149,16 +149,16 @@ public class BattleJobs
 	{
 		Host h = Sea.Training(1);
 		string[] before = Sea.Grid(h, "mine");
-		Assert.Equal("c.........", before[1]);
+		Assert.Equal(".f.eeeeccc", before[4]);
 		Assert.Equal('.', before[8][4]);
-		h.Run("down mine 2 0");
+		h.Run("down mine 4 8");
 		h.Run("wait 0.5");
 		h.Run("move mine 8 4");
 		h.Run("up mine 8 4");
 		string[] dragged = Sea.Grid(h, "mine");
 		Assert.Equal('c', dragged[8][4]);
 		Assert.Equal(3, Sea.Count(dragged, ch => ch == 'c'));
-		Assert.All(new[] { 1, 2, 3 }, r => Assert.Equal('.', dragged[r][0]));
+		Assert.All(new[] { 7, 8, 9 }, c => Assert.Equal('.', dragged[4][c]));
 		h.Run("tap mine 8 4");
 		string[] turned = Sea.Grid(h, "mine");
 		Assert.NotEqual(dragged, turned);
@@ -212,7 +212,11 @@ public class BattleJobs
 	{
 		Host h = Sea.Started(4);
 		int[] ship = Sea.Enemy(true)[0];
-		h.Run("tap 760 20");
+		h.Run("down 760 20"); // held a few frames, a hand's small shake: a tap, not a swipe
+		h.Run("move 763 20");
+		h.Run("wait 0.2");
+		h.Run("up 763 20");
+		Assert.Contains("\"Radar \"", h.Run("show"));
 		Sea.Shoot(h, ship, 0.1);
 		string[] found = Sea.Grid(h, "enemy");
 		Assert.Equal('R', found[ship[0]][ship[1]]);
@@ -349,6 +353,32 @@ public class MultiplayerJobs
 	}
 
 	[Fact]
+	public void WonWithTheMeteor_TheGameEndsWithOneMeteorMarker()
+	{
+		// bobby's grid as alice found it: one ship cell left, four cells not shot yet
+		char[] grid = Menu.Ships.ToUpper().ToCharArray();
+		int last = Array.FindIndex(grid, char.IsLetter), free = 0;
+		grid[last] = char.ToLower(grid[last]);
+		for (int i = 0; i < 100; i++) if (grid[i] == '0' && free++ >= 3) grid[i] = '1';
+		(string prefs, string al) = Menu.Player(server, "a@x.com", "alice");
+		KagnServer.CreateGame(Menu.Player(server, "b@x.com", "bobby").id, al, new string(grid) + "-" + Menu.Ships + "-", "partita", "1");
+		Host h = Sea.LogIn(prefs, server);
+		Play.Sys().ppScript.SetInt("level", 4);
+		Play.Sys().ppScript.SetInt("money", 500);
+		Sea.Open(h, "Your turn");
+		h.Run("wait 2");
+		h.Run("click OK");
+		h.Run("down 760 20");
+		h.Run("move 800 20");
+		h.Run("up 800 20");
+		Sea.Shoot(h, new[] { last / 10, last % 10 }, 5);
+		Assert.Contains("\"You won!\"", h.Run("show"));
+		string[] game = Sea.ServerGame(al);
+		Assert.Equal("fine", game[3]);
+		Assert.EndsWith(",m", game[4]);
+	}
+
+	[Fact]
 	public void TurnKeptWhileTheServerIsOut_SentAtTheNextLogIn()
 	{
 		Sea.Challenge(a, b, server);
@@ -473,5 +503,19 @@ public class BattleRules
 		Assert.Contains("\"Turn over\"", h.Run("show"));
 		Assert.Equal(exp + 20 + 20 + 10, Sea.Pref("exp"));
 		Assert.Equal(money + 1 + 1, Sea.Pref("money"));
+	}
+
+	[Fact]
+	public void LevelBar_PastTheLevelFillsToTheRemainderOnTheNextLevel()
+	{
+		string a = Play.NewFile(), server = Play.NewFile();
+		Sea.Challenge(a, Play.NewFile(), server);
+		Host h = Sea.LogIn(a, server);
+		Play.Sys().ppScript.SetInt("exp", 1330);
+		Sea.Accept(h);
+		Sea.Shoot(h, Sea.Enemy(false)[0], 4); // a miss: 1340 points of the 1000 of level 1
+		h.Run("wait 2");
+		Assert.Contains("Label \"2\" (label)", h.Run("show"));
+		Assert.InRange(Play.Game().GetComponent<GUIMessaggiFineTurno>().incBarra, 34, 36);
 	}
 }

@@ -137,6 +137,16 @@ public class MenuLoginTests
 		Assert.Contains("Button \"HOME\"", s);
 		Assert.DoesNotContain("\"Log in\"", s);
 		Assert.Equal("bobby", Play.Sys().loginScript.currentUser.username);
+		Assert.DoesNotContain("secret1", System.IO.File.ReadAllText(prefs));
+	}
+
+	[Fact]
+	public void LogInScreen_AsksTheServerNothingBeforeTheLogIn()
+	{
+		Host h = new Host("--prefs", Play.NewFile(), "--server", Play.NewFile());
+		string s = Menu.Do(h, "show", "server off", "wait 1", "show");
+		Assert.Contains("Button \"Log in\"", s);
+		Assert.DoesNotContain("No connection", s);
 	}
 }
 
@@ -201,6 +211,10 @@ public class MenuBattleTests
 		Assert.Equal(al, games[0, 1]);
 		Assert.Equal("sfida", games[0, 3]);
 		Assert.StartsWith("Start", Menu.Do(h, "show"));
+		// the server out: its popup stays, no challenge is said to be sent
+		s = Menu.Do(h, "click New battle", "wait 0.1", "click bobby", "wait 1", "server off", "click Start", "wait 1", "show");
+		Assert.Contains("Label \"No connection\"", s);
+		Assert.DoesNotContain("placing the ships", s);
 	}
 
 	[Fact]
