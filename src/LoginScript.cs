@@ -53,7 +53,10 @@ public class LoginScript : MonoBehaviour {
 	private void SaveUser(){
 		PlayerPrefs.SetString(userKeys[0],currentUser.email);
 		PlayerPrefs.SetString(userKeys[1],currentUser.username);
-		PlayerPrefs.SetString(userKeys[2],sysScript.nkagn.loginToken);
+		//un login che non ha dato un gettone nuovo lascia quello salvato
+		if(sysScript.nkagn.loginToken.Length>0){
+			PlayerPrefs.SetString(userKeys[2],sysScript.nkagn.loginToken);
+		}
 		PlayerPrefs.SetString(userKeys[3],currentUser.social);
 		PlayerPrefs.SetString(userKeys[4],currentUser.id);
 		PlayerPrefs.Save();

@@ -138,6 +138,9 @@ public class MenuLoginTests
 		Assert.DoesNotContain("\"Log in\"", s);
 		Assert.Equal("bobby", Play.Sys().loginScript.currentUser.username);
 		Assert.DoesNotContain("secret1", System.IO.File.ReadAllText(prefs));
+		// a start with the server out keeps the log-in for the start after it
+		Play.Start(prefs, server, "--offline");
+		Assert.Contains("Button \"HOME\"", Menu.Do(Play.Start(prefs, server), "show"));
 	}
 
 	[Fact]
