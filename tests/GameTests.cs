@@ -142,7 +142,7 @@ static class Sea
 	}
 }
 
-public class BattleJobs
+public class BattleTests
 {
 	[Fact]
 	public void PlacingShips_RandomDragAndTap()
@@ -263,7 +263,7 @@ public class BattleJobs
 	}
 }
 
-public class MultiplayerJobs
+public class MultiplayerTests
 {
 	readonly string a = Play.NewFile(), b = Play.NewFile(), server = Play.NewFile();
 
