@@ -26,12 +26,6 @@ public class GameControllerSingle : MonoBehaviour
 			StartCoroutine(this.AI());
 	}
 
-	private static Dictionary<string,int> ul;
-
-	private static Dictionary<string,int> um;
-
-	private static Dictionary<string,int> un;
-
 	private void Start(){
 		gm 		= GetComponent<GameController>();
 		ps 		= GetComponent<PosizionaNavi>();
