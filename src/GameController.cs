@@ -20,7 +20,7 @@ public class GameController : MonoBehaviour
     public GameObject tmpRadar;
     public GameObject croceY, croceX, croceYO, croceXO;
     public GameObject naveRipos;
-    public Transform colliderTuoi, colliderAltro, laser, cacca, meteore, cameraPosNavi, cameraAttacco, cameraInAttesa;
+    public Transform colliderTuoi, colliderAltro, laser, laserSparato, meteore, cameraPosNavi, cameraAttacco, cameraInAttesa;
     public RaycastHit hit;
     public GUIMessaggiFineTurno msgFineTurno;
     public SystemaScript sysScript;
@@ -260,7 +260,7 @@ public class GameController : MonoBehaviour
     /// </summary>
     private void CachePosizioniRotazioniMieNavi()
     {
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < shipFiglie.Length; i++)
         {
             oldPos[i] = shipFiglie[i].position;
             rotIniziali[i] = shipFiglie[i].rotation;
@@ -441,7 +441,7 @@ public class GameController : MonoBehaviour
             string tipoNave = matrixEnemy[y, x][0].ToString() + matrixEnemy[y, x][1].ToString().ToLower();
             string tipoAltro;
             //check every matrixEnemy cell looking for the ship To Find
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < shipNem.Length; i++)
                 if (tipoNave == shipNem[i].name)
                     naveRipos = shipNem[i];
             for (int i = 0; i < 10; i++)
@@ -498,7 +498,7 @@ public class GameController : MonoBehaviour
             usatoMeteor = true;
             meteoreAttive = true;
             Cella cella = null;
-            int z, riga, colonna;
+            int riga, colonna;
             string target;
             //animation of the meteor to be dropped
             for (int i = 0; i < 4; i++)
@@ -515,8 +515,7 @@ public class GameController : MonoBehaviour
                 if (target == "0")
                     beccato = true;
                 else ControlloAffondi(riga, colonna);
-                z = i;
-                StartCoroutine(AttesaMeteorite(riga, colonna, beccato, z));
+                StartCoroutine(AttesaMeteorite(riga, colonna, beccato, i));
                 colpi += riga.ToString() + colonna.ToString() + ",";
             }
             MasterAudio.FireCustomEvent("Meteoriti");
@@ -664,7 +663,7 @@ public class GameController : MonoBehaviour
             esplosioneLaser[contEsplosioneLaser].transform.position = colliderMatrix[riga][colonna].transform.position;
             esplosioneLaser[contEsplosioneLaser].particleSystem.Play();
             contEsplosioneLaser++;
-            if (contEsplosioneLaser >= 19) contEsplosioneLaser = 0;
+            if (contEsplosioneLaser >= esplosioneLaser.Length) contEsplosioneLaser = 0;
             MasterAudio.FireCustomEvent("Esplosione_colpito");
         }
         else MasterAudio.FireCustomEvent("Esplosione_mancato");
@@ -777,7 +776,7 @@ public class GameController : MonoBehaviour
             //each ships launch the shot (laser)
             for (int i = 0; i < shipPos.Length; i++)
                 if (!controllerMiaNave[i].Affondata())
-                    cacca = Instantiate(laser, shipFiglie[i].transform.position, shipFiglie[i].transform.rotation) as Transform;
+                    laserSparato = Instantiate(laser, shipFiglie[i].transform.position, shipFiglie[i].transform.rotation) as Transform;
             MasterAudio.FireCustomEvent("SparaLaser");
         }
         else if (timer == 41)
@@ -948,16 +947,16 @@ public class GameController : MonoBehaviour
     /// <summary>
     /// Recreate the ships from a matrix
     /// </summary>
-    public void RiposizionaNavi(string[,] matre, bool nemico)
+    public void RiposizionaNavi(string[,] matrice, bool nemico)
     {
         int contatore = 0;
         for (int i = 0; i < 10; ++i)
         {
             for (int j = 0; j < 10; ++j)
             {
-                if (matre[i, j] != "0" && matre[i, j] != "1")
+                if (matrice[i, j] != "0" && matrice[i, j] != "1")
                 {
-                    switch (matre[i, j].ToLower())
+                    switch (matrice[i, j].ToLower())
                     {
                         case "1a0":
                             CercaAttorno(i, j, 0, "1a1", 1, nemico); contatore++;
@@ -995,15 +994,15 @@ public class GameController : MonoBehaviour
         switch (tipo)
         {
             case "n":
-                Transform cacca;
+                Transform laserSparato;
                 for (int i = 0; i < posLaser.Length; i++)
                 {
                     posLaser[i].transform.rotation = Quaternion.identity;
-                    cacca = Instantiate(laser, posLaser[i].transform.position, Quaternion.identity) as Transform;
-                    cacca.parent = posLaser[i].transform;
-                    cacca.gameObject.SetActive(false);
+                    laserSparato = Instantiate(laser, posLaser[i].transform.position, Quaternion.identity) as Transform;
+                    laserSparato.parent = posLaser[i].transform;
+                    laserSparato.gameObject.SetActive(false);
                     posLaser[i].transform.LookAt(colliderMatrix[riga][colonna].transform);
-                    cacca.gameObject.SetActive(true);
+                    laserSparato.gameObject.SetActive(true);
                 }
                 MasterAudio.FireCustomEvent("SparaLaser");
                 EsplosioneLaser(riga, colonna);
