@@ -17,11 +17,11 @@ public class GUIBattaglia : MonoBehaviour
 
 	public int msg;
 	private Vector3 posMouseIniziale;
-	private float percWidth, percHeight, checkMove, ang, a,b,c,d,e,f;
+	private float percWidth, percHeight, checkMove, ang, xIconaSx, yCommento, dimIcona, xCommento, xIconaDx, wCommento;
 	private int timer = 0, chosenWeapon = 0, attacchi = 0;
 	private bool weaponTouch = false, primorand = false, spegniBottone = false;
 	public bool radarUsato = false, coloreBianco = false, msgShow = false;
-	private string myName, msgAttacchi= string.Empty, tmpString;
+	private string myName, msgAttacchi= string.Empty, commentoScelto;
 	private string[] tips = new string[2];
 	private GUIMessaggiFineTurno guiFineTurno;
 	private GuiIAP iapScript;
@@ -87,30 +87,30 @@ public class GUIBattaglia : MonoBehaviour
 		}
 		if (msgShow == true){
 			if (timer==0){
-				b = c = 10;
-				a= 40;d = e= 50;
-				f=0;
+				yCommento = dimIcona = 10;
+				xIconaSx= 40;xCommento = xIconaDx= 50;
+				wCommento=0;
 			}
 			timer++;
 			if (timer < 33){
-				if (a > 8){
-					a-=timer;
-					d-=timer;
-					e+=timer;
-					f+=timer*2;
+				if (xIconaSx > 8){
+					xIconaSx-=timer;
+					xCommento-=timer;
+					xIconaDx+=timer;
+					wCommento+=timer*2;
 				} else {
-					msgAttacchi = tmpString;
+					msgAttacchi = commentoScelto;
 				}
 			}
 			if (timer > 100){
-				if (a<40){
+				if (xIconaSx<40){
 					msgAttacchi = string.Empty;
-					a+=(timer-100)*2;
-					d+=(timer-100)*2;
-					e-=(timer-100)*2;
-					f-=(timer-100)*4;
+					xIconaSx+=(timer-100)*2;
+					xCommento+=(timer-100)*2;
+					xIconaDx-=(timer-100)*2;
+					wCommento-=(timer-100)*4;
 				} else {
-					b=c=0;
+					yCommento=dimIcona=0;
 					msgShow =false;
 					msgAttacchi = string.Empty;
 					timer = 0;
@@ -137,21 +137,19 @@ public class GUIBattaglia : MonoBehaviour
 
 		float panelHeight = 8*percHeight;
 		float panelStart = 0 ;
-		float ripetuto = panelHeight * 0.8f;
+		float dimElementi = panelHeight * 0.8f;
 		float larghezza35 = 35 * percWidth;
-		float partIcone = (panelHeight-ripetuto)*0.5f;
-		float elementi = ripetuto;
-		float perc3 =  (panelHeight - elementi)*0.5f;
-		float perc4 =  ((100f * percWidth)-elementi) * 0.5f;
+		float partIcone = (panelHeight-dimElementi)*0.5f;
+		float menuBtnX =  ((100f * percWidth)-dimElementi) * 0.5f;
 
 		GUI.skin.customStyles[42].fontSize =  Mathf.FloorToInt(panelHeight*0.4f);
-		GUI.Label( new Rect(0, panelStart + partIcone, larghezza35 , ripetuto), myName, GUI.skin.customStyles[42]);
+		GUI.Label( new Rect(0, panelStart + partIcone, larghezza35 , dimElementi), myName, GUI.skin.customStyles[42]);
 		if (gm.multiplayerActive)
-			GUI.Label( new Rect((100f * percWidth) - larghezza35	, panelStart + partIcone,larghezza35, ripetuto), gmlp.nomeNemico, GUI.skin.customStyles[42]);
+			GUI.Label( new Rect((100f * percWidth) - larghezza35	, panelStart + partIcone,larghezza35, dimElementi), gmlp.nomeNemico, GUI.skin.customStyles[42]);
 		else
-			GUI.Label( new Rect((100f * percWidth) - larghezza35	, panelStart + partIcone,larghezza35, ripetuto), "CPU", GUI.skin.customStyles[42]);
-		Rect statoDx = new Rect(larghezza35, panelStart + perc3 , elementi, elementi);
-		Rect statoSx = new Rect( (100f * percWidth) - larghezza35 -  elementi, panelStart + perc3 , elementi, elementi);
+			GUI.Label( new Rect((100f * percWidth) - larghezza35	, panelStart + partIcone,larghezza35, dimElementi), "CPU", GUI.skin.customStyles[42]);
+		Rect statoDx = new Rect(larghezza35, panelStart + partIcone , dimElementi, dimElementi);
+		Rect statoSx = new Rect( (100f * percWidth) - larghezza35 -  dimElementi, panelStart + partIcone , dimElementi, dimElementi);
 		if (gm.toccaAme){
 			GUI.Label(statoDx, "", GUI.skin.customStyles[31]);
 			GUI.Label(statoSx, "", GUI.skin.customStyles[25]);
@@ -160,10 +158,10 @@ public class GUIBattaglia : MonoBehaviour
 			GUI.Label(statoSx, "", GUI.skin.customStyles[30]);
 		}
 
-		GUI.skin.customStyles[10].contentOffset = new Vector2(0,elementi*0.6f);
+		GUI.skin.customStyles[10].contentOffset = new Vector2(0,dimElementi*0.6f);
 		GUI.skin.customStyles[10].fontSize =  Mathf.FloorToInt(percHeight*2.5f);
 
-		Rect menuBtn = new Rect(perc4, panelStart + perc3 , elementi, elementi);
+		Rect menuBtn = new Rect(menuBtnX, panelStart + partIcone , dimElementi, dimElementi);
 
 		Matrix4x4 matrixStorage = GUI.matrix;
 		GUIUtility.RotateAroundPivot(ang, menuBtn.center); 
@@ -219,45 +217,45 @@ public class GUIBattaglia : MonoBehaviour
 
 		} else {
 			//elementipercentuali
-			float ripetereI = 10 * percHeight;
+			float altezzaBarra = 10 * percHeight;
 			float totalPanel = 100 * percWidth ;
 			float partenza = ((100 * percWidth) - totalPanel) *0.5f;
 
 			float coin = totalPanel  * 0.33f ;
-			GUI.skin.customStyles[28].contentOffset = new Vector2(ripetereI , 0);
-			GUI.skin.customStyles[27].fontSize =  Mathf.CeilToInt(ripetereI * 0.55f);
-			GUI.skin.customStyles[15].contentOffset = new Vector2(-ripetereI * 0.5f , 0);
-			GUI.skin.customStyles[15].fontSize =  Mathf.CeilToInt(ripetereI * 0.3f);
+			GUI.skin.customStyles[28].contentOffset = new Vector2(altezzaBarra , 0);
+			GUI.skin.customStyles[27].fontSize =  Mathf.CeilToInt(altezzaBarra * 0.55f);
+			GUI.skin.customStyles[15].contentOffset = new Vector2(-altezzaBarra * 0.5f , 0);
+			GUI.skin.customStyles[15].fontSize =  Mathf.CeilToInt(altezzaBarra * 0.3f);
 
 			if (msgShow){
 				GUI.skin.customStyles[46].fontSize =  Mathf.FloorToInt(percHeight*3f);
-				GUI.Label(new Rect((a)*(percWidth), (b)*(percHeight) , (c)*(percWidth) ,  (c)*(percWidth) ), "" , GUI.skin.customStyles[45]);
-				GUI.Label(new Rect((d)*(percWidth), (b)*(percHeight) , f*(percWidth) ,  (c)*(percWidth) ), msgAttacchi , GUI.skin.customStyles[46]);
-				GUI.Label(new Rect((e)*(percWidth), (b)*(percHeight) , (c)*(percWidth) ,  (c)*(percWidth) ), "" , GUI.skin.customStyles[47]);
+				GUI.Label(new Rect((xIconaSx)*(percWidth), (yCommento)*(percHeight) , (dimIcona)*(percWidth) ,  (dimIcona)*(percWidth) ), "" , GUI.skin.customStyles[45]);
+				GUI.Label(new Rect((xCommento)*(percWidth), (yCommento)*(percHeight) , wCommento*(percWidth) ,  (dimIcona)*(percWidth) ), msgAttacchi , GUI.skin.customStyles[46]);
+				GUI.Label(new Rect((xIconaDx)*(percWidth), (yCommento)*(percHeight) , (dimIcona)*(percWidth) ,  (dimIcona)*(percWidth) ), "" , GUI.skin.customStyles[47]);
 			}
 
-			GUI.BeginGroup(new Rect (partenza, (100f* percHeight) - ripetereI - (1f * percHeight), totalPanel, ripetereI), "", GUI.skin.customStyles[42]);
+			GUI.BeginGroup(new Rect (partenza, (100f* percHeight) - altezzaBarra - (1f * percHeight), totalPanel, altezzaBarra), "", GUI.skin.customStyles[42]);
 			if (gm.multiplayerActive){
-				if (GUI.Button(new Rect(percWidth, 0, ripetereI, ripetereI), gmlp.money.ToString(),GUI.skin.customStyles[28]) && !sysScript.sysGui.popup){
-					float hIAP = (Screen.width*0.8f), lIAP = (Screen.height*0.8f), posXIAP = (Screen.width-hIAP)*0.5f, posYIAP =(Screen.height-lIAP)*0.5f;
-					iapScript.OpenIAP(new Rect(posXIAP, posYIAP, hIAP, lIAP), true);
+				if (GUI.Button(new Rect(percWidth, 0, altezzaBarra, altezzaBarra), gmlp.money.ToString(),GUI.skin.customStyles[28]) && !sysScript.sysGui.popup){
+					float wIAP = (Screen.width*0.8f), hIAP = (Screen.height*0.8f), posXIAP = (Screen.width-wIAP)*0.5f, posYIAP =(Screen.height-hIAP)*0.5f;
+					iapScript.OpenIAP(new Rect(posXIAP, posYIAP, wIAP, hIAP), true);
 				}
 			}
 
 			if (gm.toccaAme){
 
 				if (!coloreBianco)
-					GUI.skin.customStyles[21+ chosenWeapon].normal.background = armaTxt[chosenWeapon +  Mathf.RoundToInt((float)armaTxt.Length*0.5f)];
+					GUI.skin.customStyles[21+ chosenWeapon].normal.background = armaTxt[chosenWeapon +  Mathf.RoundToInt(armaTxt.Length*0.5f)];
 				else 
 					GUI.skin.customStyles[21+ chosenWeapon].normal.background = armaTxt[chosenWeapon];
 
 				//elementipercentuali
-				rectArma = new Rect( totalPanel- ripetereI*1.5f, 0, ripetereI * 1.5f, ripetereI);
-				GUI.Button(new Rect(rectArma.x + (ripetereI*0.1f), rectArma.y  + (ripetereI*0.1f), ripetereI*0.8f	, ripetereI*0.8f), "", GUI.skin.customStyles[21 + chosenWeapon]);
-				GUI.Button(new Rect(totalPanel- (ripetereI*0.5f), (ripetereI*0.25f)	, ripetereI*0.5f, ripetereI*0.5f), "", GUI.skin.customStyles[25]);
-				GUI.Label(new Rect ( totalPanel- coin - rectArma.width, 0, coin, ripetereI*0.5f), weaponName[chosenWeapon] + " ",GUI.skin.customStyles[27]);
+				rectArma = new Rect( totalPanel- altezzaBarra*1.5f, 0, altezzaBarra * 1.5f, altezzaBarra);
+				GUI.Button(new Rect(rectArma.x + (altezzaBarra*0.1f), rectArma.y  + (altezzaBarra*0.1f), altezzaBarra*0.8f	, altezzaBarra*0.8f), "", GUI.skin.customStyles[21 + chosenWeapon]);
+				GUI.Button(new Rect(totalPanel- (altezzaBarra*0.5f), (altezzaBarra*0.25f)	, altezzaBarra*0.5f, altezzaBarra*0.5f), "", GUI.skin.customStyles[25]);
+				GUI.Label(new Rect ( totalPanel- coin - rectArma.width, 0, coin, altezzaBarra*0.5f), weaponName[chosenWeapon] + " ",GUI.skin.customStyles[27]);
 				if (gm.multiplayerActive)
-					GUI.Label(new Rect ( totalPanel- rectArma.width - ripetereI* 0.5f, ripetereI*0.5f, ripetereI*0.5f, ripetereI*0.5f), weaponPrezzo[chosenWeapon].ToString(),GUI.skin.customStyles[15]);
+					GUI.Label(new Rect ( totalPanel- rectArma.width - altezzaBarra* 0.5f, altezzaBarra*0.5f, altezzaBarra*0.5f, altezzaBarra*0.5f), weaponPrezzo[chosenWeapon].ToString(),GUI.skin.customStyles[15]);
 			}
 			GUI.EndGroup();
 		}
@@ -270,13 +268,13 @@ public class GUIBattaglia : MonoBehaviour
 		switch (msgScelto){
 		case 0: 
 			if (attacchi >4) attacchi = 0;
-			tmpString = sysScript.langScript.Translate ("commenthit"+ attacchi);		
+			commentoScelto = sysScript.langScript.Translate ("commenthit"+ attacchi);		
 			attacchi++;
 			break;
 		case 1:
-			tmpString = sysScript.langScript.Translate ("shootdown");
+			commentoScelto = sysScript.langScript.Translate ("shootdown");
 			break;
-		case 2: tmpString = sysScript.langScript.Translate ("battleTip0");
+		case 2: commentoScelto = sysScript.langScript.Translate ("battleTip0");
 			break;
 		}
 	}
