@@ -97,7 +97,7 @@ public class GUIMessaggiFineTurno : MonoBehaviour {
 		float customX = (gruppoPopUp.width - customWidth) * 0.5f;
 		float customY = (gruppoPopUp.height - customHeight) * 0.5f;
 		posBg = new Rect(customX, customY, customWidth, customHeight);
-		float texelH = posBg.height * 0.2f;
+		float rowH = posBg.height * 0.2f;
 
 		percWBg = posBg.width * 0.01f;
 		percHBg = posBg.height * 0.01f;
@@ -105,10 +105,10 @@ public class GUIMessaggiFineTurno : MonoBehaviour {
 		titleH = posBg.height*0.25f;
 		dimButton = posBg.width*0.3f;
 
-		posTitle = new Rect(0, 0, posBg.width, texelH);
-		posMessaggio = new Rect(0, texelH, posBg.width, texelH);
-		posButton = new Rect((posBg.width-dimButton) * 0.5f, posBg.height - texelH , dimButton, texelH);
-		posBarraPiena = new Rect(0, (posBg.height - texelH) * 0.5f, posBg.width,texelH);
+		posTitle = new Rect(0, 0, posBg.width, rowH);
+		posMessaggio = new Rect(0, rowH, posBg.width, rowH);
+		posButton = new Rect((posBg.width-dimButton) * 0.5f, posBg.height - rowH , dimButton, rowH);
+		posBarraPiena = new Rect(0, (posBg.height - rowH) * 0.5f, posBg.width,rowH);
 
 
 		GUI.skin = skinBattle;

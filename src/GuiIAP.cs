@@ -115,17 +115,17 @@ public class GuiIAP : MonoBehaviour {
 
         GUIStyle gs=GUI.skin.customStyles[40];
 
-        int fSIze = Mathf.FloorToInt((rowH * 0.3f));
-        GUI.skin.customStyles[33].fontSize = fSIze;
-        gs.fontSize = fSIze;
+        int fontSize = Mathf.FloorToInt((rowH * 0.3f));
+        GUI.skin.customStyles[33].fontSize = fontSize;
+        gs.fontSize = fontSize;
         GUI.skin.customStyles[35].fontSize = Mathf.FloorToInt((rowH * 0.25f));//descr
 
         if (inGame)
         {
-            Color tmpCu = GUI.color;
+            Color oldColor = GUI.color;
             GUI.color = alphaIAP;
             GUI.DrawTexture(new Rect((Screen.width - Screen.height) * 0.5f, 0f, Screen.height, Screen.height), black);
-            GUI.color = tmpCu;
+            GUI.color = oldColor;
         }
 
         GUI.BeginGroup(windowPos, string.Empty, GUI.skin.window);//padre              windowPos
@@ -133,7 +133,6 @@ public class GuiIAP : MonoBehaviour {
 
         if (sysScript.inappProds.Count > 0)
         {
-            int iterator_tx = 0;
             foreach (SystemaScript.InAppProds iapp in sysScript.inappProds)
             {
                 GUI.BeginGroup(new Rect(buttonBorderX, i * (rowH + rowBorderY), buttonW, rowH), string.Empty);
@@ -142,13 +141,12 @@ public class GuiIAP : MonoBehaviour {
                     MasterAudio.FireCustomEvent("ClickMenu");
                     sysScript.InAppBuyProduct(iapp.id, gameObject);
                 }
-                GUI.DrawTexture(new Rect(minBorder, (rowH - iconDim) * 0.5f, iconDim, iconDim), iapp_icon[iterator_tx]);
+                GUI.DrawTexture(new Rect(minBorder, (rowH - iconDim) * 0.5f, iconDim, iconDim), iapp_icon[i]);
                 GUI.Label(new Rect(borderX, 0f, dimW, rowH * 0.6f), iapp.title, GUI.skin.customStyles[33]);
                 GUI.Label(new Rect(borderX, rowH * 0.6f, dimW, 1), string.Empty, GUI.skin.customStyles[34]);
                 GUI.Label(new Rect(borderX, rowH * 0.6f, dimW, rowH * 0.4f), iapp.description, GUI.skin.customStyles[35]);
                 GUI.Label(new Rect(borderX, 0f, dimW, rowH * 0.6f), iapp.price, GUI.skin.customStyles[40]);
                 GUI.EndGroup();
-                iterator_tx++;
                 i++;
             }
         }
@@ -182,7 +180,7 @@ public class GuiIAP : MonoBehaviour {
     {
         if (result.isSuccess)
         {
-            int ns = (sysScript.ppScript.GetInt("money"));
+            int money = sysScript.ppScript.GetInt("money");
             switch (result.product.id)
             {
                 case "NoAds":
@@ -194,28 +192,28 @@ public class GuiIAP : MonoBehaviour {
                     break;
 
                 case "BasePkg":
-                    ns += 120;
+                    money += 120;
                     break;
 
                 case "MediumPkg":
-                    ns += 300;
+                    money += 300;
                     break;
 
                 case "LargePkg":
-                    ns += 750;
+                    money += 750;
                     break;
 
                 case "XLPkg":
-                    ns += 1900;
+                    money += 1900;
                     break;
 
                 case "XXLPkg":
-                    ns += 5000;
+                    money += 5000;
                     break;
 
 
             }
-            sysScript.ppScript.SetInt("money", ns, true);
+            sysScript.ppScript.SetInt("money", money, true);
             StartCoroutine(UploadPPAfterBuy());
             
             if(Application.loadedLevelName=="Start"){
@@ -239,9 +237,9 @@ public class GuiIAP : MonoBehaviour {
         sysScript.nkagn.isLoading = false;
         if (ok)
         {
-            int ns = (sysScript.ppScript.GetInt("money"));
-            ns += 100;
-            sysScript.ppScript.SetInt("money", ns);
+            int money = sysScript.ppScript.GetInt("money");
+            money += 100;
+            sysScript.ppScript.SetInt("money", money);
             sysScript.ppScript.SetBool("likedus", true, true);
             likedUs = true;
 
