@@ -38,7 +38,7 @@ public class GuiControllerMenu : MonoBehaviour {
 	public Vector2 scrollPosition=Vector2.zero;
 	//valori massimi consentiti lo scrollingv (è differente per ogni schermata)
 	private int lungScroll;
-	private string inputer=string.Empty;
+	private string testoRicerca=string.Empty;
 	private string testoCercato=string.Empty;
 	private bool once;
 	
@@ -477,7 +477,7 @@ public class GuiControllerMenu : MonoBehaviour {
 				float btnH=8*percHeight;
 				string[] menuB={sysScript.langScript.Translate("home"),sysScript.langScript.Translate("store"),sysScript.langScript.Translate("refresh"),sysScript.langScript.Translate("stats"),sysScript.langScript.Translate("settings")};
 				
-				for(int n=0;n<5;n++){
+				for(int n=0;n<menuB.Length;n++){
 					//metto la posizione del padding dall'alto
 					GUI.skin.customStyles[10+n].contentOffset=new Vector2(0,btnH*0.6f);
 					GUI.skin.customStyles[10+n].fontSize=Mathf.FloorToInt(percHeight*2.5f);
@@ -665,10 +665,10 @@ public class GuiControllerMenu : MonoBehaviour {
 					float textLabelW=groupWidth*0.6f-labelWidth;
 					float numberLabel=groupWidth*0.4f-labelWidth;
 					for(int i=0;i<statistiche.Length;i++){
-						float poppoY=nI*(stdH+pxPerLabel);
-						GUI.Label(new Rect(0,poppoY,groupWidth,stdH),string.Empty,GUI.skin.customStyles[42]);
-						GUI.Label(new Rect(labelWidth,poppoY,textLabelW,stdH),sysScript.langScript.Translate(statistiche[i]),GUI.skin.customStyles[33]);
-						GUI.Label(new Rect(labelWidth+textLabelW,poppoY,numberLabel,stdH),statsGiocatore[i].ToString(),GUI.skin.customStyles[41]);
+						float rigaY=nI*(stdH+pxPerLabel);
+						GUI.Label(new Rect(0,rigaY,groupWidth,stdH),string.Empty,GUI.skin.customStyles[42]);
+						GUI.Label(new Rect(labelWidth,rigaY,textLabelW,stdH),sysScript.langScript.Translate(statistiche[i]),GUI.skin.customStyles[33]);
+						GUI.Label(new Rect(labelWidth+textLabelW,rigaY,numberLabel,stdH),statsGiocatore[i].ToString(),GUI.skin.customStyles[41]);
 						nI++;
 					}
 					//scrolling
@@ -678,14 +678,14 @@ public class GuiControllerMenu : MonoBehaviour {
 				//settings
 				case 4:
 					Texture iconMusic=musicIconOff;
-					string bgwritingMus=sysScript.langScript.Translate("off");
+					string testoMusica=sysScript.langScript.Translate("off");
 					if(musicImp){
 						iconMusic=musicIconOn;
-						bgwritingMus=sysScript.langScript.Translate("on");
+						testoMusica=sysScript.langScript.Translate("on");
 						
 						
 					}
-					if(SettingsBox(new Rect(0,nI*(stdH+pxPerLabel),groupWidth,stdH),stdPos,sysScript.langScript.Translate("music")+": "+bgwritingMus,iconMusic)){
+					if(SettingsBox(new Rect(0,nI*(stdH+pxPerLabel),groupWidth,stdH),stdPos,sysScript.langScript.Translate("music")+": "+testoMusica,iconMusic)){
 						//faccio il cambiamento
 						musicImp=!musicImp;
 						sysScript.ppScript.SetBool("music",musicImp);
@@ -764,16 +764,16 @@ public class GuiControllerMenu : MonoBehaviour {
 					GUI.Label(new Rect(0, nI*(stdH+pxPerLabel), groupWidth, stdH), sysScript.langScript.Translate("searchVs"), GUI.skin.customStyles[42]);
 					nI++;
 					
-					inputer=GUI.TextField(new Rect(bigPaddingX,nI*(stdH+tinyPaddingY),pxBigLabel,stsB),inputer);
+					testoRicerca=GUI.TextField(new Rect(bigPaddingX,nI*(stdH+tinyPaddingY),pxBigLabel,stsB),testoRicerca);
 					
 					//solo se immetto più di 2 caratteri cerco il tipo, ti faccio apparire la lista dei nomi se li hai già aggiunti con il server
 					nI++;
-					if(testoCercato!=inputer && inputer.Length>2 && !sysScript.nkagn.isLoading){
-						testoCercato=inputer;
+					if(testoCercato!=testoRicerca && testoRicerca.Length>2 && !sysScript.nkagn.isLoading){
+						testoCercato=testoRicerca;
 						//aggiorno la stampa delle opzioni di ricerca per aiutare il tizio che digita stronzate
-						StartCoroutine(sysScript.nkagn.FriendsSuggest(inputer));
+						StartCoroutine(sysScript.nkagn.FriendsSuggest(testoRicerca));
 					}
-					if(inputer.Length>2){
+					if(testoRicerca.Length>2){
 						for(int i=0;i<sysScript.nkagn.friendsSuggest.Length/3;i++){
 							if(GUI.Button(new Rect(bigPaddingX,nI*(stdH+pxPerLabel),pxBigLabel,stdH),sysScript.nkagn.friendsSuggest[i,1].ToString())){
 								MasterAudio.FireCustomEvent("ClickMenu");
@@ -799,7 +799,7 @@ public class GuiControllerMenu : MonoBehaviour {
 					GUI.Label(new Rect(0, nI*(stdH+pxPerLabel), groupWidth, stdH), sysScript.langScript.Translate("friend"), GUI.skin.customStyles[42]);
 					nI++;
 					
-					float doublemicroBtn=stdH*0.3f;
+					float dimCestino=stdH*0.3f;
 					foreach(Amico a in myFriendList){
 						if(a.GetName()=="null" || a.GetName()==string.Empty){
 						}
@@ -812,7 +812,7 @@ public class GuiControllerMenu : MonoBehaviour {
 								sysScript.ppScript.SetBool("multiplayer",true,true,false);
 								recuperoInfo.NuovaPartita(a);
 							}
-							if(GUI.Button(new Rect((bigPaddingX-doublemicroBtn)-stdH*0.2f,nI*(stdH+pxPerLabel)+(stdH-doublemicroBtn)*0.5f,doublemicroBtn,doublemicroBtn),string.Empty,GUI.skin.customStyles[36])){
+							if(GUI.Button(new Rect((bigPaddingX-dimCestino)-stdH*0.2f,nI*(stdH+pxPerLabel)+(stdH-dimCestino)*0.5f,dimCestino,dimCestino),string.Empty,GUI.skin.customStyles[36])){
 								//sound feedback
 								MasterAudio.FireCustomEvent("ClickMenu");
 								
@@ -894,24 +894,24 @@ public class GuiControllerMenu : MonoBehaviour {
 	private ArrayList Credits(){
 		ArrayList arrayForCreds=new ArrayList();
 		//array con tutti i nomi
-		string[] ren=new string[17];
-		ren[0]="Alessio Moretti";
-		ren[1]="Bruno Moretti";
-		ren[2]="Carlo Bianchi";
-		ren[3]="Dino Ferri";
-		ren[4]="Ettore Galli";
-		ren[5]="Fabio Rinaldi";
-		ren[6]="Gino Serra";
-		ren[7]="Ivo Conti";
-		ren[8]="Lino Marini";
-		ren[9]="Nico Fontana";
-		ren[10]="Oreste Villa";
-		ren[11]="Paola Lombardi";
-		ren[12]="Renzo Testa";
-		ren[13]="Rita Caruso";
-		ren[14]="Ugo Barbieri";
-		ren[15]="Vera Mancini";
-		ren[16]="Zoe Ricci";
+		string[] nomi=new string[17];
+		nomi[0]="Alessio Moretti";
+		nomi[1]="Bruno Moretti";
+		nomi[2]="Carlo Bianchi";
+		nomi[3]="Dino Ferri";
+		nomi[4]="Ettore Galli";
+		nomi[5]="Fabio Rinaldi";
+		nomi[6]="Gino Serra";
+		nomi[7]="Ivo Conti";
+		nomi[8]="Lino Marini";
+		nomi[9]="Nico Fontana";
+		nomi[10]="Oreste Villa";
+		nomi[11]="Paola Lombardi";
+		nomi[12]="Renzo Testa";
+		nomi[13]="Rita Caruso";
+		nomi[14]="Ugo Barbieri";
+		nomi[15]="Vera Mancini";
+		nomi[16]="Zoe Ricci";
 		//tutti i nomi pronti
 		
 		arrayForCreds.Add("Game project by ".ToUpper());
@@ -920,27 +920,27 @@ public class GuiControllerMenu : MonoBehaviour {
 		
 		
 		arrayForCreds.Add("Marketing".ToUpper());
-		arrayForCreds.Add(ren[16]);
+		arrayForCreds.Add(nomi[16]);
 		arrayForCreds.Add(string.Empty);
 		
 		arrayForCreds.Add("3D Artists".ToUpper());
-		arrayForCreds.Add(ren[11]);
-		arrayForCreds.Add(ren[12]);
-		arrayForCreds.Add(ren[13]);
+		arrayForCreds.Add(nomi[11]);
+		arrayForCreds.Add(nomi[12]);
+		arrayForCreds.Add(nomi[13]);
 		arrayForCreds.Add(string.Empty);
 		
 		arrayForCreds.Add("2D Artist".ToUpper());
-		arrayForCreds.Add(ren[14]);
+		arrayForCreds.Add(nomi[14]);
 		arrayForCreds.Add(string.Empty);
 		
 		arrayForCreds.Add("GUI Designer".ToUpper());
-		arrayForCreds.Add(ren[15]);
+		arrayForCreds.Add(nomi[15]);
 		arrayForCreds.Add(string.Empty);
 		
 		arrayForCreds.Add("Programming".ToUpper());
 		//engine
 		for(int i=1;i<11;i++){
-			arrayForCreds.Add(ren[i]);
+			arrayForCreds.Add(nomi[i]);
 		}
 		arrayForCreds.Add(string.Empty);
 		
@@ -956,7 +956,7 @@ public class GuiControllerMenu : MonoBehaviour {
 		//calcolo la posizione del testo e dell'icona
 		float pad=posButton.height*0.2f; //padding sx e dx
 		float iconDim=posButton.height*0.6f; //dimensione icone
-		float sizeKet=posButton.height*0.3f; //grandezza cestino
+		float dimCestino=posButton.height*0.3f; //grandezza cestino
 		float xposOpponent=posButton.width-2*pad-iconDim; //fino a metà di icona
 		
 
@@ -984,7 +984,7 @@ public class GuiControllerMenu : MonoBehaviour {
 		
 		//cestino a sinistra del bottone
 		if(!completed){
-			if(GUI.Button(new Rect(posButton.x-sizeKet-pad,(posButton.height-sizeKet)*0.5f,sizeKet,sizeKet),string.Empty,GUI.skin.customStyles[36])){
+			if(GUI.Button(new Rect(posButton.x-dimCestino-pad,(posButton.height-dimCestino)*0.5f,dimCestino,dimCestino),string.Empty,GUI.skin.customStyles[36])){
 			
 				if(Input.touchCount>0 && Input.GetTouch(0).phase==TouchPhase.Moved){
 					//do nothing
