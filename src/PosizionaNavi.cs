@@ -36,11 +36,11 @@ public class PosizionaNavi : MonoBehaviour {
             {
                 if (i < 2)
                 {
-                    sum = gm.idPosMatrix[Mathf.RoundToInt((i + 1) % 2)] + lung;
+                    sum = gm.idPosMatrix[(i + 1) % 2] + lung;
                 }
                 else
                 {
-                    sum = gm.idPosMatrix[Mathf.RoundToInt((i + 1) % 2)] - lung;
+                    sum = gm.idPosMatrix[(i + 1) % 2] - lung;
                 }
 
                 switch (i)
@@ -300,7 +300,7 @@ public class PosizionaNavi : MonoBehaviour {
                 gm.matrixPos[i, j] = "0";
             }
 
-        for (int i = 0; i < 6; ++i)
+        for (int i = 0; i < gm.shipPos.Length; ++i)
         {
             int rx = UnityEngine.Random.Range(0, 10);
             int ry = UnityEngine.Random.Range(0, 10);
@@ -359,7 +359,7 @@ public class PosizionaNavi : MonoBehaviour {
         if (gm.nomeColl != "" && gm.matrixPos[gm.clickCol, gm.clickRig] != "0")
         {
             naveClik = gm.matrixPos[gm.clickCol, gm.clickRig][0].ToString() + gm.matrixPos[gm.clickCol, gm.clickRig][1].ToString();
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < gm.shipPos.Length; i++)
             {
                 if (gm.shipPos[i].transform.name == naveClik)
                 {
