@@ -13,7 +13,7 @@ public class Partita{
     private string status;
     private string msgForServer;
     private bool errore;
-     public Partita(string nomeNemico,string idGame,string idEnemy,string status,string msgForServer,string user_from,string user_to,bool val)
+     public Partita(string nomeNemico,string idGame,string idEnemy,string status,string msgForServer,string user_from,string user_to,bool fromMe)
      {
          this.idGame = idGame;
          this.idEnemy = idEnemy;
@@ -38,7 +38,7 @@ public class Partita{
                      break;
                  }
 
-                 if (!val)
+                 if (!fromMe)
                  {
                      myMatrix[i, j] = pezzi[1][iteratore].ToString();
                      matrixEnemy[i, j] = pezzi[0][iteratore].ToString();
